@@ -18,7 +18,7 @@ public class Scene
 
     static Vector3 At(float x, float y, float z) => new Vector3(x, y, z);
 
-    static GameObject Make(string name, GameObject parent, Vector3 localPosition, string tag = "Untagged")
+    static GameObject Make(string name, GameObject parent = null, Vector3 localPosition = default, string tag = "Untagged")
     {
         var made = new GameObject(name) { tag = tag };
         made.transform.SetParent(parent ? parent.transform : null);
@@ -59,36 +59,36 @@ public class Scene
         Box(Make("Kill", null, At(-50, 0, -70), "Kill"), At(2, 2, 2));
 
         // The UI.
-        money = Make("Money", null, Vector3.zero, "Money");
+        money = Make("Money", tag: "Money");
         money.AddComponent<Money>().text = money.AddComponent<TMP_Text>();
-        deathScreen = Make("DeathScreen", null, Vector3.zero, "DeathScreen");
-        Make("Countdown", Hidden(Make("DeathPanel", deathScreen, Vector3.zero)), Vector3.zero).AddComponent<TMP_Text>();
-        amountOfDonutsWanted = Make("AmountOfDonutsWanted", null, Vector3.zero, "AmountOfDonutsWanted");
-        Hidden(Make("Counter", amountOfDonutsWanted, Vector3.zero)).AddComponent<TMP_Text>();
-        ejectedFromVehicle = Make("EjectedFromVehicle", null, Vector3.zero, "EjectedFromVehicle");
-        Hidden(Make("Warning", ejectedFromVehicle, Vector3.zero));
-        pauseMenu = Make("PauseMenu", null, Vector3.zero);
+        deathScreen = Make("DeathScreen", tag: "DeathScreen");
+        Make("Countdown", Hidden(Make("DeathPanel", deathScreen))).AddComponent<TMP_Text>();
+        amountOfDonutsWanted = Make("AmountOfDonutsWanted", tag: "AmountOfDonutsWanted");
+        Hidden(Make("Counter", amountOfDonutsWanted)).AddComponent<TMP_Text>();
+        ejectedFromVehicle = Make("EjectedFromVehicle", tag: "EjectedFromVehicle");
+        Hidden(Make("Warning", ejectedFromVehicle));
+        pauseMenu = Make("PauseMenu");
         pauseMenu.AddComponent<PauseMenu>();
-        Hidden(Make("PausePanel", pauseMenu, Vector3.zero));
-        GameObject minimap = Make("Minimap", null, Vector3.zero);
-        map = Make("Map", Make("Mask", minimap, Vector3.zero), Vector3.zero);
+        Hidden(Make("PausePanel", pauseMenu));
+        GameObject minimap = Make("Minimap");
+        map = Make("Map", Make("Mask", minimap));
 
         // The prefabs.
-        GameObject donutBox = Box(Make("DonutBox", null, Vector3.zero, "PickupItem"), At(0.6f, 0.4f, 0.6f));
+        GameObject donutBox = Box(Make("DonutBox", tag: "PickupItem"), At(0.6f, 0.4f, 0.6f));
         donutBox.AddComponent<Identifier>().idstr = "donutbox";
         donutBox.AddComponent<Donut_Box>().hinge = Make("Lid", donutBox, At(0, 0.2f, -0.3f)).transform;
         // Held below the crosshair, so the ray passes over it.
         donutBox.AddComponent<PickupItem>().pickupPosition = At(0, -0.45f, 0);
         donutBox.AddComponent<Rigidbody>();
-        GameObject moneyEffect = Make("MoneyEffect", null, Vector3.zero);
+        GameObject moneyEffect = Make("MoneyEffect");
         moneyEffect.AddComponent<ParticleSystemClear>().length = 2;
-        GameObject donutIcon = Make("DonutIcon", null, Vector3.zero);
-        GameObject policeCar = Box(Make("PoliceCar", null, Vector3.zero, "PoliceCar"), At(1.8f, 1.5f, 1.8f));
+        GameObject donutIcon = Make("DonutIcon");
+        GameObject policeCar = Box(Make("PoliceCar", tag: "PoliceCar"), At(1.8f, 1.5f, 1.8f));
         policeCar.AddComponent<PoliceCar>();
         policeCar.AddComponent<AIPath>().maxSpeed = 8;
         policeCar.AddComponent<AudioSource>();
         policeCar.AddComponent<Rigidbody>().isKinematic = true;
-        GameObject policeTimer = Make("PoliceTimer", null, Vector3.zero);
+        GameObject policeTimer = Make("PoliceTimer");
         policeTimer.AddComponent<PoliceTimer>().slider = policeTimer.AddComponent<Slider>();
         foreach (GameObject prefab in new[] { donutBox, moneyEffect, donutIcon, policeCar, policeTimer }) Host.Prefab(prefab);
 
@@ -119,7 +119,7 @@ public class Scene
         daveComponent.player = player.transform;
         daveComponent.availablemark = Make("AvailableMark", dave, At(0, 1.5f, 0));
 
-        deliverySpots = Make("DeliverySpots", null, Vector3.zero, "DeliverySpots");
+        deliverySpots = Make("DeliverySpots", tag: "DeliverySpots");
         var moneySound = new AudioClip { name = "money" };
         for (int i = 0; i < 47; i++)
         {
@@ -139,7 +139,7 @@ public class Scene
         van.AddComponent<Rigidbody>();
         Van vanComponent = van.AddComponent<Van>();
         vanComponent.forceAmount = 2000000;
-        GameObject body = Make("Body", van, Vector3.zero);
+        GameObject body = Make("Body", van);
         vanComponent.leftBackDoor = Box(Make("LeftBackDoor", body, At(-0.5f, 0, -2.05f), "Van door"), At(1, 2, 0.1f)).transform;
         vanComponent.rightBackDoor = Box(Make("RightBackDoor", body, At(0.5f, 0, -2.05f), "Van door"), At(1, 2, 0.1f)).transform;
         vanComponent.leftFrontDoor = Box(Make("LeftFrontDoor", body, At(-1.05f, 0, 1.2f), "Van door"), At(0.1f, 2, 1.2f)).transform;
@@ -150,15 +150,15 @@ public class Scene
         backVan = Box(Make("Back", van, At(0, 0, -1)), At(1.8f, 1.8f, 1.8f), true);
         backVan.AddComponent<BackVan>();
 
-        doorHinge = Make("DoorHinge", null, At(-42.5f, 0, -64));
+        doorHinge = Make("DoorHinge", null, At(-42.3f, 0, -64));
         Box(Make("HouseDoor", doorHinge, At(0.5f, 0, 0), "Door"), At(1, 2, 0.1f));
 
         staticNPC = MakeNPC("StaticNPC", At(-30, 0, -45), true);
         walkingNPC = MakeNPC("WalkingNPC", At(-10, 0, -20), false);
 
         policeCarSpawner = Make("PoliceCarSpawner", null, At(50, 0, -30), "PoliceCarSpawner");
-        policeCars = Make("PoliceCars", null, Vector3.zero, "PoliceCarHolder");
-        policeTimers = Make("PoliceTimers", null, Vector3.zero, "PoliceTimers");
+        policeCars = Make("PoliceCars", tag: "PoliceCarHolder");
+        policeTimers = Make("PoliceTimers", tag: "PoliceTimers");
         PoliceCarSpawner spawner = policeCarSpawner.AddComponent<PoliceCarSpawner>();
         spawner.policeCar = policeCar;
         spawner.policeCarHolder = policeCars;
