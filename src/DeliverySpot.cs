@@ -49,8 +49,8 @@ public class DeliverySpot : MonoBehaviour
                 {
                     GameObject.FindGameObjectWithTag("Player").GetComponent<SFXPlayer>().PlayClip(moneySFX);
                     // This pays 5 per donut, e.g. 3 donuts add 15. The Money text holds the
-                    // balance and must parse as an int.
-                    GameObject.FindGameObjectWithTag("Money").GetComponent<TMP_Text>().text = (int.Parse(GameObject.FindGameObjectWithTag("Money").GetComponent<TMP_Text>().text) + (5 * amountRecieved)).ToString();
+                    // balance and must parse as a float, as the respawn writes it halved.
+                    GameObject.FindGameObjectWithTag("Money").GetComponent<TMP_Text>().text = (float.Parse(GameObject.FindGameObjectWithTag("Money").GetComponent<TMP_Text>().text) + (5 * amountRecieved)).ToString();
                     col.transform.GetComponent<PlayerStatus>().doingDelivery = false;
                     // Everything is reset for the next order before the spot is closed.
                     amountRecieved = 0;
