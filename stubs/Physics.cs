@@ -48,7 +48,6 @@ namespace UnityEngine
         {
             if (isKinematic) return;
             velocity = (velocity + Vector3.down * 9.81f * Time.deltaTime) * Math.Max(0, 1 - drag * Time.deltaTime);
-            angularVelocity *= Math.Max(0, 1 - angularDrag * Time.deltaTime);
             Vector3 next = transform.position + velocity * Time.deltaTime;
             if (next.y < 0)
             {
