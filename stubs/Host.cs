@@ -73,7 +73,10 @@ namespace UnityEngine
             frame++;
         }
 
-        static List<Behaviour> Live() => objects.Where(obj => obj.activeInHierarchy).SelectMany(obj => obj.components).OfType<Behaviour>().Where(behaviour => behaviour.enabled).ToList();
+        /// <summary>The components of this type on the active objects of the scene.</summary>
+        internal static List<T> Active<T>() => objects.Where(obj => obj.activeInHierarchy).SelectMany(obj => obj.components).OfType<T>().ToList();
+
+        static List<Behaviour> Live() => Active<Behaviour>().FindAll(behaviour => behaviour.enabled);
 
         static void Each(string message)
         {

@@ -68,7 +68,7 @@ namespace UnityEngine
     {
         internal static HashSet<(Collider, Collider)> contacts = new HashSet<(Collider, Collider)>();
 
-        static List<Collider> Colliders() => Host.objects.Where(obj => obj.activeInHierarchy).SelectMany(obj => obj.components).OfType<Collider>().Where(collider => collider.enabled).ToList();
+        static List<Collider> Colliders() => Host.Active<Collider>().FindAll(collider => collider.enabled);
         static float[] Axes(Vector3 vector) => new[] { vector.x, vector.y, vector.z };
 
         /// <summary>
@@ -116,7 +116,7 @@ namespace UnityEngine
         /// </summary>
         internal static void Step()
         {
-            foreach (Rigidbody body in Host.objects.Where(obj => obj.activeInHierarchy).SelectMany(obj => obj.components).OfType<Rigidbody>().ToList())
+            foreach (Rigidbody body in Host.Active<Rigidbody>())
             {
                 body.Step();
             }
