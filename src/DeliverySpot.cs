@@ -37,9 +37,9 @@ public class DeliverySpot : MonoBehaviour
                 amountOfDonutsWanted.SetActive(true);
                 amountOfDonutsWanted.GetComponent<TMP_Text>().text = amountRecieved.ToString() + "/" + amountNeeded.ToString();
                 // Only a Donut_Box at this child path counts; anything else held is ignored.
-                if(col.transform.GetChild(0).GetChild(0).GetChild(0).GetComponent<Donut_Box>())
+                if(col.transform.GetComponent<PlayerPickupItem>().itemHolding != null && col.transform.GetChild(0).GetChild(0).GetChild(0).GetComponent<Donut_Box>())
                 {
-                    // The box is destroyed below, so each held box is counted once.
+                    // The hand is emptied below, so each held box is counted once.
                     amountRecieved++;
                     col.transform.GetComponent<PlayerPickupItem>().itemHolding = null;
                     Destroy(col.transform.GetChild(0).GetChild(0).GetChild(0).gameObject);

@@ -66,6 +66,12 @@ public class JobTests : GameTest
         Do("wait 2");
         Assert.NotNull(Holding);
         Assert.Equal(0, first.amountRecieved);
+        // Two colliders meet the spot twice a step; the box counts once.
+        scene.player.AddComponent<Collider>();
+        next.amountNeeded = 2;
+        Place(next.transform.position.x, next.transform.position.z);
+        Do("wait 2");
+        Assert.Equal(1, next.amountRecieved);
     }
 
     [Fact]
