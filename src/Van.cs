@@ -155,8 +155,7 @@ public class Van : MonoBehaviour
             }
 
             // The total speed is capped at moveSpeed; with the default, 12 units/s becomes 10.
-            Vector3 clampedVelocity = Vector3.ClampMagnitude(rb.velocity, moveSpeed);
-            rb.velocity = clampedVelocity;
+            rb.velocity = Vector3.ClampMagnitude(rb.velocity, moveSpeed);
 
             StabilizeVan();
         }
@@ -166,7 +165,7 @@ public class Van : MonoBehaviour
     {
         // Torque along the cross of a predicted up and world up pushes the van upright. The
         // prediction rotates up by half the current angular speed, in degrees.
-        Vector3 desiredUp = Vector3.Cross(Quaternion.AngleAxis((rb.angularVelocity.magnitude * Mathf.Rad2Deg * 0.5f) / 1, rb.angularVelocity) * transform.up, Vector3.up);
+        Vector3 desiredUp = Vector3.Cross(Quaternion.AngleAxis(rb.angularVelocity.magnitude * Mathf.Rad2Deg * 0.5f, rb.angularVelocity) * transform.up, Vector3.up);
         rb.AddTorque(desiredUp * 50f);
     }
 
