@@ -13,7 +13,7 @@ public class PlayerStatus : MonoBehaviour
     /// </summary>
     public void Kill()
     {
-        if (GetComponent<PlayerStatus>().dead) { return; }
+        if (dead) { return; }
 
         dead = true;
         GameObject.FindGameObjectWithTag("DeathScreen").transform.GetChild(0).gameObject.SetActive(true);
@@ -71,7 +71,7 @@ public class PlayerStatus : MonoBehaviour
         GameObject.FindGameObjectWithTag("DeathScreen").transform.GetChild(0).gameObject.SetActive(false);
         TMP_Text moneyText = GameObject.FindGameObjectWithTag("Money").GetComponent<TMP_Text>();
         // The money text must parse as a float. Halving "75" gives 37.5.
-        float money = float.Parse(GameObject.FindGameObjectWithTag("Money").GetComponent<TMP_Text>().text) / 2;
+        float money = float.Parse(moneyText.text) / 2;
         moneyText.text = money.ToString();
 
         // Removing every timer and recalling every police car ends the chase on respawn.
