@@ -24,7 +24,7 @@ public class PoliceTimer : MonoBehaviour
         while (TotalTime > Elapsed)
         {
             Elapsed += Time.deltaTime;
-            slider.value = 1f - (Elapsed / 60f);
+            slider.value = 1f - (Elapsed / TotalTime);
             yield return null;
         }
 
